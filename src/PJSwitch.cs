@@ -1,0 +1,63 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.Networking;
+using UnityEngine;
+
+public class PJSwitch : MonoBehaviour
+{
+    public class cofigInfo
+    {
+        public int state;
+        public int comment;
+
+        public static cofigInfo CreateFromJSON(string jsonString)
+        {
+            return JsonUtility.FromJson<cofigInfo>(jsonString);
+        }
+    }
+
+    public string switchID;
+    public string pjAddress;
+    public string moreGameAddress;
+    public GetMoreGameInfo getMoreGameInFo;
+
+    public static PJSwitch instance;
+    public static bool switchOpen = false;
+
+    private void Start()
+    {
+        if (instance == null)
+        {
+            DontDestroyOnLoad(gameObject);
+            instance = this;
+            UIDO.pjAddress = pjAddress;
+            UIDO.moreGameAddress = moreGameAddress;
+            StartCoroutine(UploadConfig());
+        }
+    }
+
+    IEnumerator UploadConfig()
+    {
+        yield return new WaitForEndOfFrame();
+        WWW www = new WWW("http://game-config.example/getgameinfo.php?gameid=" + switchID);
+        yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            Debug.Log(www.error);
+        }
+        else
+        {
+            var obj = cofigInfo.CreateFromJSON(www.text);
+            if (obj.state == 1 && obj.comment == 1)
+            {
+                switchOpen = true;
+            }
+            else
+            {
+                switchOpen = false;
+            }
+            Debug.Log("pj switch: " + obj.state + " " + obj.comment);
+        }
+    }
+
+}
