@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using UnityEngine.UI;
-using XmlOperator;
 
 /// <summary>
 /// Opens a main scene or a page panel, gated by the tool in use and required steps.

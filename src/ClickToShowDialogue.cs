@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XmlOperator;
 
 /// <summary>
 /// Starts localized dialogue on a tap or automatically; once-only state is stored in PlayerPrefs

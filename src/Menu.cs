@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using LitJson;
-using UnityEngine.Networking;
 using DG.Tweening;
 using UnityEngine.Events;
 using UnityEngine.Advertisements;

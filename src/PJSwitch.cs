@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.Networking;
 using UnityEngine;
 
 public class PJSwitch : MonoBehaviour
@@ -17,6 +16,7 @@ public class PJSwitch : MonoBehaviour
     }
 
     public string switchID;
+    public string configAddress = "http://game-config.example/getgameinfo.php?gameid=";
     public string pjAddress;
     public string moreGameAddress;
     public GetMoreGameInfo getMoreGameInFo;
@@ -39,7 +39,7 @@ public class PJSwitch : MonoBehaviour
     IEnumerator UploadConfig()
     {
         yield return new WaitForEndOfFrame();
-        WWW www = new WWW("http://game-config.example/getgameinfo.php?gameid=" + switchID);
+        WWW www = new WWW(configAddress + switchID);
         yield return www;
         if (!string.IsNullOrEmpty(www.error))
         {

@@ -42,6 +42,7 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
         builder.AddProduct(PurchaseProcess.OtherTips, ProductType.NonConsumable);
 
         UnityPurchasing.Initialize(this, builder);
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => ShowHideADButton();
 
         DontDestroyOnLoad(gameObject);
     }
@@ -51,6 +52,7 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
         initFinish = true;
         this.controller = controller;
         this.extensions = extensions;
+        ShowHideADButton();
     }
 
 
@@ -180,6 +182,7 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
             DoRotate.HideRotate();
             return;
         }
+        extensions.GetExtension<IAppleExtensions>().RestoreTransactions(result => DoRotate.HideRotate());
     }
 
     //美化价钱

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Purchasing.MiniJSON;
-using UnityEngine.Purchasing.Security;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
