@@ -16,7 +16,7 @@ static partial class Program
         // What the config and more-games servers would answer, served from the program's folder.
         string dir = AppContext.BaseDirectory;
         File.WriteAllText(dir + "gameinfo1", "{\"state\":1,\"comment\":1}");
-        File.WriteAllText(dir + "moregames.txt", "https://example.org/games/cthulhu2\n");
+        File.WriteAllText(dir + "moregames.txt", "https://example.org/games/next\n");
 
         Host.RegisterScene(0, MenuScene);
         Host.RegisterScene(1, GameScene);

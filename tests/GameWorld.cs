@@ -22,6 +22,9 @@ public static class GameWorld
         EachSecondsDo.DoSeconds75 = null;
         EachSecondsDo.DoSeconds3_NotDoing = null;
         GetMoreGameInfo.urls = null;
+        Language.sl = SystemLanguage.English;
+        PJSwitch.switchOpen = false;
+        PurchaseManager.initFinish = false;
     }
 
     // Builds the game scene and runs one frame (Awake, Start).

@@ -18,7 +18,7 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
     }
 
-    public enum SystemLanguage { Chinese, English, Japanese, ChineseSimplified, ChineseTraditional }
+    public enum SystemLanguage { English, Chinese, Japanese, ChineseSimplified, ChineseTraditional }
 
     public static class Application
     {
