@@ -30,7 +30,7 @@ public class PickUpTool : MonoBehaviour, IPointerClickHandler
         {
             if (destroy)
             {
-                GameSave.instance.SaveDeletePath(GameSave.GetEntirePath(transform));
+                GameSave.instance.SaveDeletePath(transform);
             }
             else
             {
