@@ -21,17 +21,10 @@ public class ClickOnTools : MonoBehaviour, IPointerClickHandler
         {
             SoundsManager.PlaySound_OpenTool();
             PanelManager pm = PanelManager.GetInstance();
+            // CLosePanel counts on one close-up at a time, so the others are removed first.
+            PanelManager.UnLoadUsingTools(true);
             pm.usingRoot.gameObject.SetActive(true);
-            // UIDO.CloseUsing only hides a close-up; it is shown again rather than loaded twice.
-            Transform open = pm.usingRoot.Find(name);
-            if (open != null)
-            {
-                open.gameObject.SetActive(true);
-            }
-            else
-            {
-                pm.Load("UsingTools", name, pm.usingRoot);
-            }
+            pm.Load("UsingTools", name, pm.usingRoot);
         }
         else
         {

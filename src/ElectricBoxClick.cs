@@ -28,11 +28,12 @@ public class ElectricBoxClick : MonoBehaviour, IPointerClickHandler  {
 			if (i.gameObject.activeInHierarchy) {
 				i.gameObject.SetActive (false);
 				// The object is already inactive, so this fade is not seen.
-				i.DOFade (0, 0.2f);
+				i.DOFade (0, 0.2f).OnKill (delegate() {
+					FadeOver();
+				});
 			} else {
 				i.gameObject.SetActive (true);
-				// Only fade-ins end the busy state and check the lamp; a click that only hides
-				// images leaves fading true.
+				// Each fade ends the busy state and checks the lamp.
 				i.DOFade (1, 0.22f).OnKill (delegate() {
 					FadeOver();
 				});

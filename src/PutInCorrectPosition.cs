@@ -75,7 +75,6 @@ public class PutInCorrectPosition : MonoBehaviour
             }
             if (fcount >= failedCheckCounts)
             {
-                failedOpen.SetActive(true);
                 sign = true;
             }
         }

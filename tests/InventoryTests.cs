@@ -186,34 +186,49 @@ public class InventoryTests
         Assert.Equal(0, s0.transform.childCount + s1.transform.childCount);
         Assert.Equal(2, Tools.ToolRoot.childCount);
 
+        board.failedOpen.SetActive(false);
         Use("Red", s0);
         Use("Blue", s1);
         Assert.True(Steps.CheckStep("board"));
+        Assert.False(board.failedOpen.activeSelf);
         Assert.Equal(0, Tools.ToolRoot.childCount);
     }
 
     [Fact]
-    public void CanReadToolOpensCloseUpThatClosesAgain()
+    public void CanReadToolsOpenCloseUpsOneAtATimeThatCloseAgain()
     {
-        GameObject prefab = Host.Prefab("UsingTools/Note", "Note");
-        GameWorld.Child("Close", prefab.transform).AddComponent<CLosePanel>();
         Transform usingRoot = PanelManager.GetInstance().usingRoot;
-        Tools.AddTool("Note", 1, ToolType.CanRead);
+        foreach (string name in new[] { "Note", "Box" })
+        {
+            GameObject prefab = Host.Prefab("UsingTools/" + name, name);
+            prefab.AddComponent<CLosePanel>();
+            GameWorld.Child("Close", prefab.transform).AddComponent<Button>().onClick.AddListener(UIDO.CloseUse);
+            Tools.AddTool(name, 1, ToolType.CanRead);
+        }
 
         Tap(Tool("Note"));
         Assert.False(usingRoot.gameObject.activeSelf);
         Tap(Tool("Note"));
         Assert.True(usingRoot.Find("Note").gameObject.activeInHierarchy);
-        Tap(usingRoot.Find("Note/Close").gameObject);
+        Tap(usingRoot.Find("Note").gameObject);
         Assert.False(usingRoot.gameObject.activeSelf);
 
-        Tap(Tool("Note"));
-        Assert.True(usingRoot.Find("Note").gameObject.activeInHierarchy);
+        // A second tool's close-up shows alone, and its Close button closes it.
+        Tap(Tool("Box"));
+        Tap(Tool("Box"));
+        Assert.True(usingRoot.Find("Box").gameObject.activeInHierarchy);
         Assert.Equal(1, usingRoot.childCount);
-        new GameObject("Back").AddComponent<UIDO>().CloseUsing();
+        Tap(usingRoot.Find("Box/Close").gameObject);
         Assert.False(usingRoot.gameObject.activeSelf);
         Assert.Equal("", Tools.GetUsingName());
-        Assert.NotNull(Tool("Note"));
+        Assert.NotNull(Tool("Box"));
+
+        // After a Close button, a close-up still closes on its own tap.
+        Tap(Tool("Note"));
+        Tap(Tool("Note"));
+        Assert.True(usingRoot.Find("Note").gameObject.activeInHierarchy);
+        Tap(usingRoot.Find("Note").gameObject);
+        Assert.False(usingRoot.gameObject.activeSelf);
     }
 
     [Fact]

@@ -209,13 +209,13 @@ public class PuzzleTests
     {
         CheckToOpenLamp d = Door<CheckToOpenLamp>();
         Image l0 = Ui("L0").GetComponent<Image>(), l1 = Ui("L1").GetComponent<Image>(), l2 = Ui("L2").GetComponent<Image>();
-        l1.gameObject.SetActive(false);
         l2.gameObject.SetActive(false);
         d.lamps = new List<Image> { l0, l1, l2 };
         d.litLamps = new List<Image> { l2 };
         GameObject b0 = Ui("B0"), b1 = Ui("B1");
-        b0.AddComponent<ElectricBoxClick>().tars = new[] { l0, l1 };
-        b1.AddComponent<ElectricBoxClick>().tars = new[] { l1, l2 };
+        b0.AddComponent<ElectricBoxClick>().tars = new[] { l0, l2 };
+        // Only turns L1 off, which leaves the answer lit.
+        b1.AddComponent<ElectricBoxClick>().tars = new[] { l1 };
         Host.Step();
         Tap(b0);
         Shut();
