@@ -16,6 +16,8 @@ public class ClickToRotate : MonoBehaviour
     RotateKeyDoor parent;
     public void OnMouseDown()
     {
+        // A turn still running ends on its step first, so this one starts from the grid.
+        transform.DOKill(true);
         // A finished piece ignores presses.
         if (finish)
         {

@@ -45,6 +45,11 @@ public class ClickToShowUI : MonoBehaviour,IPointerClickHandler
         EachSecondsDo.DoSeconds3_NotDoing += HideUI;
     }
 
+    private void OnDestroy()
+    {
+        EachSecondsDo.DoSeconds3_NotDoing -= HideUI;
+    }
+
     public void ShowUI()
     {
         // The rotating flag drops new show or hide calls until the current slide ends.

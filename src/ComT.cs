@@ -70,15 +70,15 @@ public class ComT : MonoBehaviour {
             NowKey += Keys[i].GetComponent<Text>().text;
         }
 
-		// Only the first three keys are parsed, so at least three numeric keys are needed;
-		// non-digit text throws.
-		int k1 = int.Parse (Keys [0].GetComponent<Text> ().text);
-		int k2 = int.Parse (Keys [1].GetComponent<Text> ().text);
-		int k3 = int.Parse (Keys [2].GetComponent<Text> ().text);
+		// NotNums keys show text, so such a lock compares NowKey with CorrectKey; otherwise only the
+		// first three keys are parsed, so at least three numeric keys are needed.
+		int k1 = NotNums ? 0 : int.Parse (Keys [0].GetComponent<Text> ().text);
+		int k2 = NotNums ? 0 : int.Parse (Keys [1].GetComponent<Text> ().text);
+		int k3 = NotNums ? 0 : int.Parse (Keys [2].GetComponent<Text> ().text);
 
 		// Accepts any k1 + k2·k3 = 19 except k2,k3 of 2,8 or 8,2; e.g. 3,2,8 → 3+16=19 is
 		// rejected, 1,3,6 → 1+18=19 opens.
-		if (k1 + k2 * k3 == 19 ) {
+		if (NotNums ? NowKey == CorrectKey : k1 + k2 * k3 == 19 ) {
 			if (k2 == 2 && k3 == 8) {
 				Steps.RemoveSteps (Step_Add);
 				Steps.RemoveSteps (stepBeforeNeed);

@@ -378,14 +378,34 @@ public class Put : MonoBehaviour, IPointerClickHandler
                                     {
                                         foreach (GameObject tar in hideTars)
                                         {
-                                            Destroy(tar);
+                                            if (destory)
+                                            {
+                                                Destroy(tar);
+                                            }
+                                            else
+                                            {
+                                                tar.SetActive(false);
+                                            }
                                         }
                                     }
                                 });
                             }
                             else
                             {
-                                imaShow.DOFade(1, showTime);
+                                imaShow.DOFade(1, showTime).OnKill(() =>
+                                {
+                                    foreach (GameObject tar in hideTars)
+                                    {
+                                        if (destory)
+                                        {
+                                            Destroy(tar);
+                                        }
+                                        else
+                                        {
+                                            tar.SetActive(false);
+                                        }
+                                    }
+                                });
                             }
                         }
                     }

@@ -74,10 +74,8 @@ public class PutPicsWithTools : MonoBehaviour, IPointerClickHandler
                     if (!NotFade)
                     {
                         openTars[i].GetComponent<Image>().DOFade(1, fadeTime);
-                        // The open state is saved only when fading, so with NotFade the shown
-                        // object is not kept on reload.
-                        GameSave.instance.SaveOpenPath(GameSave.GetEntirePath(openTars[i].transform));
                     }
+                    GameSave.instance.SaveOpenPath(GameSave.GetEntirePath(openTars[i].transform));
                 }
                 if (closeTars.Count > i)
                 {

@@ -44,6 +44,8 @@ public class Radio : MonoBehaviour, IPointerClickHandler
                 transform.GetChild(i).gameObject.SetActive(true);
             }
         }
+        // activeCount follows the children now shown: one more, or 0 after the last state.
+        activeCount = (activeCount + 1) % (transform.childCount + 1);
         check.CheckIfCorrect();
     }
 

@@ -17,13 +17,12 @@ public class RollBack : MonoBehaviour, IPointerClickHandler {
         {
             return;
         }
+        // Set as the flip starts, so a second click cannot start another.
+        finish = true;
         // Squeezes this object to zero width, swaps in changeObj and widens it back, like a card
         // being flipped.
         transform.DOScaleX(0, 0.4f).OnComplete(() =>
         {
-            // Set only after the first half of the flip, so clicks during that half are not
-            // blocked.
-            finish = true;
             open.SetActive(true);
             Destroy(close);
             changeObj.SetActive(true);

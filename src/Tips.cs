@@ -302,10 +302,10 @@ public class Tips : MonoBehaviour
                     {
                         Text text = shop.Find("Panel/NotEnought").GetComponent<Text>();
                         // Kills any running type/fade so repeated taps restart the message rather
-                        // than stacking tweens.
+                        // than stacking tweens; the fade follows only a typing that completes.
                         text.DOKill();
                         text.color = Color.white;
-                        text.DOText(Language.GetEachTipsText(), 1).OnKill(() =>
+                        text.DOText(Language.GetEachTipsText(), 1).OnComplete(() =>
                         {
                             text.DOFade(0, 1).OnKill(() =>
                             {

@@ -9,6 +9,11 @@ public class VideoButtonShow : MonoBehaviour
         // Subscribes to a periodic event to follow the ad-ready flag.
         EachSecondsDo.DoSeconds75 += CheckReadyOrNot;
     }
+
+    void OnDestroy()
+    {
+        EachSecondsDo.DoSeconds75 -= CheckReadyOrNot;
+    }
     
     void CheckReadyOrNot()
     {

@@ -14,13 +14,16 @@ public class VolumeSet : MonoBehaviour {
         slider.onValueChanged.AddListener(ChangeVolume);
         
         // Waits half a second so SoundsManager.instance exists; until then ChangeVolume has no
-        // source.
+        // source and does nothing.
         Invoke("SetsAudiosource",0.5f);
     }
 
     void ChangeVolume(float value)
     {
-        audiosource.volume = value;
+        if (audiosource != null)
+        {
+            audiosource.volume = value;
+        }
     }
 
     void SetsAudiosource()

@@ -227,6 +227,22 @@ public class FrameworkTests
     }
 
     [Fact]
+    public void ComTWithTextKeysOpensOnCorrectKey()
+    {
+        GameWorld.Game();
+        ComT c = Lock(GameWorld.Ui("X1", PanelManager.mainRoot).transform, "B", "A");
+        c.NotNums = true;
+        c.ChangeText = new List<string> { "A", "B" };
+        c.CorrectKey = "AB";
+        Host.Step();
+
+        Host.Click(c.Keys[0]);
+        Assert.False(Steps.CheckStep("safe"));
+        Host.Click(c.Keys[1]);
+        Assert.True(Steps.CheckStep("safe"));
+    }
+
+    [Fact]
     public void RadioCheckOpensClosesAndTakesTheToolOnceSolved()
     {
         GameWorld.Game();
@@ -241,7 +257,7 @@ public class FrameworkTests
         }
         Tools.AddTool("Battery", 1, ToolType.Untagged);
         RadioCheck r = GameWorld.Ui("Radio", room).AddComponent<RadioCheck>();
-        r.correctKey = new[] { 1 };
+        r.correctKey = new[] { 2 };
         r.fathers = new List<GameObject> { dial };
         r.step_need = new List<string>();
         r.step_add = "radio";
@@ -255,10 +271,12 @@ public class FrameworkTests
         Host.Step();
 
         Host.Click(dial);
+        Host.Run(0.6f);
         Assert.False(door.activeSelf);
         Host.Click(dial);
         Host.Run(0.6f);
         Assert.True(r.finish);
+        Assert.False(dial.transform.GetChild(2).gameObject.activeSelf);
         Assert.True(door.activeSelf);
         Assert.True(cover == null);
         Assert.True(Steps.CheckStep("radio"));
@@ -365,5 +383,9 @@ public class FrameworkTests
         Host.Run(1f);
         Assert.Equal(300f, things.position.x, 1);
         Assert.False(mask.activeSelf);
+
+        Object.Destroy(options);
+        Host.Step();
+        Assert.Null(EachSecondsDo.DoSeconds3_NotDoing);
     }
 }

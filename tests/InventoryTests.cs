@@ -138,6 +138,7 @@ public class InventoryTests
         PutPicsWithTools shelf = Add<PutPicsWithTools>(Ui("Shelf"));
         shelf.usingToolNames = new List<string> { "A", "A", "B" };
         shelf.SameTool = true;
+        shelf.NotFade = true;
         shelf.step_Add = "shelf";
         shelf.openTars = new List<GameObject> { Ui("A1", false), Ui("A2", false), Ui("B1", false) };
         shelf.finalOpenTars.Add(Ui("Done", false));
@@ -156,6 +157,26 @@ public class InventoryTests
         Assert.Null(room.Find("Shelf"));
         Reload();
         Assert.Equal(0, Tools.ToolRoot.childCount);
+        room = GameWorld.Child("X1", PanelManager.mainRoot).transform;
+        GameObject a1 = Ui("A1", false);
+        GameSave.instance.Replay(room.gameObject);
+        Host.Step();
+        Assert.True(a1.activeSelf);
+    }
+
+    [Fact]
+    public void PutHidesItsHideTargetsOnceTheFinalOnesShow()
+    {
+        Put put = Add<Put>(Ui("Lever"));
+        put.hideTars.Add(Ui("Shut"));
+        put.showTars.Add(Ui("Open", false));
+        GameObject light = Ui("Light", false);
+        light.GetComponent<Image>().raycastTarget = false;
+        put.finalShowTars.Add(light);
+        Tap(put.gameObject);
+        Host.Run(3);
+        Assert.True(light.activeSelf);
+        Assert.False(room.Find("Shut").gameObject.activeSelf);
     }
 
     [Fact]

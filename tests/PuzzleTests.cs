@@ -164,8 +164,11 @@ public class PuzzleTests
         d.pieces = new List<GameObject> { Ui("R0"), Ui("R1") };
         d.correctAngles = new[] { 180f, 90f };
         Host.Step();
-        Press(d.pieces[0], d.pieces[1]);
+        Press(d.pieces[1]);
         Shut();
+        // The second press comes while the first turn runs; the third finds the piece frozen.
+        Host.Press(d.pieces[0]);
+        Host.Step();
         Press(d.pieces[0], d.pieces[0]);
         Assert.Equal(180f, d.pieces[0].transform.eulerAngles.z, 1);
         Opened();

@@ -114,6 +114,10 @@ public class StoreTests
         new GameObject("UnityAD").AddComponent<UnityAD>();
         Host.Run(2);
         Assert.True(video.activeSelf);
+
+        Object.Destroy(video);
+        Host.Step();
+        Assert.Null(EachSecondsDo.DoSeconds75);
     }
 
     [Fact]

@@ -60,7 +60,7 @@ namespace DG.Tweening
         public static Tweener DOText(this Text t, string end, float duration, bool richTextEnabled = true, ScrambleMode scrambleMode = ScrambleMode.None, string scrambleChars = null) =>
             new Tweener(t, duration, () => e => t.text = end.Substring(0, (int)Math.Round(end.Length * e)));
 
-        // Kills the target's tweens (their OnKill runs); a null target has none.
-        public static int DOKill(this Component target) => Tweener.Kill(target);
+        // Kills the target's tweens (their OnKill runs), completing them first when asked; a null target has none.
+        public static int DOKill(this Component target, bool complete = false) => Tweener.Kill(target, complete);
     }
 }

@@ -107,11 +107,16 @@ namespace DG.Tweening
             }
         }
 
-        internal static int Kill(UnityEngine.Object target)
+        internal static int Kill(UnityEngine.Object target, bool complete = false)
         {
             List<Tweener> killed = running.FindAll(t => ReferenceEquals(t.target, target));
             foreach (Tweener t in killed)
             {
+                if (complete)
+                {
+                    t.Advance(float.PositiveInfinity);
+                    continue;
+                }
                 running.Remove(t);
                 Call(t.onKill);
             }
