@@ -374,38 +374,12 @@ public class Put : MonoBehaviour, IPointerClickHandler
                                 imaShow.DOFade(1, showTime).OnKill(() =>
                                 {
                                     imaShow.raycastTarget = true;
-                                    if (hideTars.Count > 0)
-                                    {
-                                        foreach (GameObject tar in hideTars)
-                                        {
-                                            if (destory)
-                                            {
-                                                Destroy(tar);
-                                            }
-                                            else
-                                            {
-                                                tar.SetActive(false);
-                                            }
-                                        }
-                                    }
+                                    HideTars();
                                 });
                             }
                             else
                             {
-                                imaShow.DOFade(1, showTime).OnKill(() =>
-                                {
-                                    foreach (GameObject tar in hideTars)
-                                    {
-                                        if (destory)
-                                        {
-                                            Destroy(tar);
-                                        }
-                                        else
-                                        {
-                                            tar.SetActive(false);
-                                        }
-                                    }
-                                });
+                                imaShow.DOFade(1, showTime).OnKill(HideTars);
                             }
                         }
                     }
@@ -425,19 +399,9 @@ public class Put : MonoBehaviour, IPointerClickHandler
                            {
                                // Hide targets are cleared here only when there are no final show
                                // targets, because in that case the show fades clear them.
-                               if (hideTars.Count > 0 && finalShowTars.Count <= 0)
+                               if (finalShowTars.Count <= 0)
                                {
-                                   foreach (var tar in hideTars)
-                                   {
-                                       if (destory)
-                                       {
-                                           Destroy(tar);
-                                       }
-                                       else
-                                       {
-                                           tar.SetActive(false);
-                                       }
-                                   }
+                                   HideTars();
                                }
                                if (destory)
                                {
@@ -462,6 +426,22 @@ public class Put : MonoBehaviour, IPointerClickHandler
                         }
                     }
                 }
+            }
+        }
+    }
+
+    //消失物体按destory删除或隐藏
+    private void HideTars()
+    {
+        foreach (GameObject tar in hideTars)
+        {
+            if (destory)
+            {
+                Destroy(tar);
+            }
+            else
+            {
+                tar.SetActive(false);
             }
         }
     }
