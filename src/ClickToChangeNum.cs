@@ -28,7 +28,7 @@ public class ClickToChangeNum : MonoBehaviour, IPointerClickHandler
         }
         else
         {
-            ChangText(this.transform);
+            ChangeText(this.transform);
             parent.UpdateNowKey();
         }
     }
@@ -37,7 +37,7 @@ public class ClickToChangeNum : MonoBehaviour, IPointerClickHandler
     /// Advances a single digit 0 to 9 and wraps 9 back to 0; any other text, including empty, is
     /// left unchanged.
     /// </summary>
-    public static void ChangText(Transform t)
+    public static void ChangeText(Transform t)
     {
         Text text = t.GetComponent<Text>();
 

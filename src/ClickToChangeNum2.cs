@@ -20,12 +20,12 @@ public class ClickToChangeNum2 : MonoBehaviour,IPointerClickHandler {
 		if (parent.keysPanels != null && parent.keysPanels.Count > 0) {
 			parent.RotatePanel (this.gameObject);
 		} else {
-			ChangText (this.transform);
+			ChangeText (this.transform);
 			parent.UpdateNowKey ();
 		}
 	}
 
-	public static void ChangText(Transform t)
+	public static void ChangeText(Transform t)
 	{
 		Text tt = t.GetComponent<Text> ();
 		// Text outside "0"–"9" is left unchanged.

@@ -14,7 +14,7 @@ public class ClickToShowSound : MonoBehaviour, IPointerClickHandler  {
 			Debug.Log (Tools.GetUsingName()+"__"+useName);
 			return;
 		}
-        SoundsManager.PlayAClicp(ac, 1f);
+        SoundsManager.PlayAClip(ac, 1f);
         Debug.Log ("p");
 	}
 }

@@ -25,13 +25,13 @@ public class ClickToShowUI : MonoBehaviour,IPointerClickHandler
         transform.Find("Mask/Things/ADS").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(()=> {
 
             PurchaseProcess.BuyAD();
-            SoundsManager.PLaySound_Bubble();
+            SoundsManager.PlaySound_Bubble();
         });
 
         transform.Find("Mask/Things/Menu").gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => {
 
             GetComponent<UIDO>().BackToMenu();
-            SoundsManager.PLaySound_Bubble();
+            SoundsManager.PlaySound_Bubble();
         });
 
         Transform shopButton = transform.Find("Mask/Things/ShopButton/ShopButton");

@@ -164,9 +164,9 @@ public class ComT : MonoBehaviour {
                 // The text changes and the check run only in OnKill, which fires when the move
                 // completes or is killed; the panel then snaps back.
                 rotatingTar.DOMoveY(rotatePanelY.position.y, 0.2f).SetEase(Ease.Linear).OnKill(delegate () {
-                    ClickToChangeNum2.ChangText(k.transform);
+                    ClickToChangeNum2.ChangeText(k.transform);
                     // keys2 must line up by index with Keys and keysPanels.
-                    ClickToChangeNum2.ChangText(keys2[i].transform);
+                    ClickToChangeNum2.ChangeText(keys2[i].transform);
                     rotatingTar.position = rawPos;
                     ttt.raycastTarget = true;
                     UpdateNowKey();

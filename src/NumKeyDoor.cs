@@ -49,8 +49,8 @@ public class NumKeyDoor : PuzzleDoor
         Vector3 rawPos = panel.position;
         panel.DOMoveY(rotatePanelY.position.y, 0.2f).SetEase(Ease.Linear).OnKill(delegate ()
         {
-            ClickToChangeNum.ChangText(k.transform);
-            ClickToChangeNum.ChangText(keys2[i].transform);
+            ClickToChangeNum.ChangeText(k.transform);
+            ClickToChangeNum.ChangeText(keys2[i].transform);
             panel.position = rawPos;
             t.raycastTarget = true;
             UpdateNowKey();

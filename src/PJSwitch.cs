@@ -4,14 +4,14 @@ using UnityEngine;
 
 public class PJSwitch : MonoBehaviour
 {
-    public class cofigInfo
+    public class ConfigInfo
     {
         public int state;
         public int comment;
 
-        public static cofigInfo CreateFromJSON(string jsonString)
+        public static ConfigInfo CreateFromJSON(string jsonString)
         {
-            return JsonUtility.FromJson<cofigInfo>(jsonString);
+            return JsonUtility.FromJson<ConfigInfo>(jsonString);
         }
     }
 
@@ -47,7 +47,7 @@ public class PJSwitch : MonoBehaviour
         }
         else
         {
-            var obj = cofigInfo.CreateFromJSON(www.text);
+            var obj = ConfigInfo.CreateFromJSON(www.text);
             if (obj.state == 1 && obj.comment == 1)
             {
                 switchOpen = true;

@@ -244,7 +244,7 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
     }
 
     //金币的价格
-    public static string GetCoinsPrce()
+    public static string GetCoinsPrice()
     {
         if (initFinish)
         {

@@ -74,7 +74,7 @@ public class Put : MonoBehaviour, IPointerClickHandler
         {
             if(doorLock != null)
             {
-                SoundsManager.PlayAClicp(doorLock, 1f);
+                SoundsManager.PlayAClip(doorLock, 1f);
             }
             return;
         }
@@ -97,7 +97,7 @@ public class Put : MonoBehaviour, IPointerClickHandler
         }
         if(doorOpen != null)
         {
-            SoundsManager.PlayAClicp(doorOpen, 1f);
+            SoundsManager.PlayAClip(doorOpen, 1f);
         }
         if (!string.IsNullOrEmpty(step_Add))
         {

@@ -130,7 +130,7 @@ public class SoundsManager : MonoBehaviour
         instance.GetComponent<AudioSource>().PlayOneShot(instance.Congratulations, instance.gameSound);
         Debug.Log("con");
     }
-    public static void PLaySound_Bubble()
+    public static void PlaySound_Bubble()
     {
         if (instance == null)
         {
@@ -138,7 +138,7 @@ public class SoundsManager : MonoBehaviour
         }
         instance.GetComponent<AudioSource>().PlayOneShot(instance.Bubble, instance.gameSound);
     }
-    public static void PlayAClicp(AudioClip au, float strength)
+    public static void PlayAClip(AudioClip au, float strength)
     {
         if (instance == null)
         {

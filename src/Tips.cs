@@ -33,7 +33,7 @@ public class Tips : MonoBehaviour
 
     public void  ClickTheTipsButton()
     {
-        SoundsManager.PLaySound_Bubble();
+        SoundsManager.PlaySound_Bubble();
 
         ShowBuyTipsPanel();
     }

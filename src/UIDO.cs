@@ -134,7 +134,7 @@ public class UIDO : MonoBehaviour
     
     public void  CloseParent(int parent)
     {
-        SoundsManager.PLaySound_Bubble();
+        SoundsManager.PlaySound_Bubble();
         switch (parent)
         {
             case 0:
