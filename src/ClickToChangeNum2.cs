@@ -27,28 +27,28 @@ public class ClickToChangeNum2 : MonoBehaviour,IPointerClickHandler {
 
 	public static void ChangeText(Transform t)
 	{
-		Text tt = t.GetComponent<Text> ();
+		Text text = t.GetComponent<Text> ();
 		// Text outside "0"–"9" is left unchanged.
-		if (tt.text == "0") {
-			tt.text = "1";
-		} else if (tt.text == "1") {
-			tt.text = "2";
-		} else if (tt.text == "2") {
-			tt.text = "3";
-		} else if (tt.text == "3") {
-			tt.text = "4";
-		} else if (tt.text == "4") {
-			tt.text = "5";
-		} else if (tt.text == "5") {
-			tt.text = "6";
-		} else if (tt.text == "6") {
-			tt.text = "7";
-		} else if (tt.text == "7") {
-			tt.text = "8";
-		} else if (tt.text == "8") {
-			tt.text = "9";
-		} else if (tt.text == "9") {
-			tt.text = "0";
+		if (text.text == "0") {
+			text.text = "1";
+		} else if (text.text == "1") {
+			text.text = "2";
+		} else if (text.text == "2") {
+			text.text = "3";
+		} else if (text.text == "3") {
+			text.text = "4";
+		} else if (text.text == "4") {
+			text.text = "5";
+		} else if (text.text == "5") {
+			text.text = "6";
+		} else if (text.text == "6") {
+			text.text = "7";
+		} else if (text.text == "7") {
+			text.text = "8";
+		} else if (text.text == "8") {
+			text.text = "9";
+		} else if (text.text == "9") {
+			text.text = "0";
 		}
 	}
 }

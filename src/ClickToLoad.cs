@@ -110,8 +110,8 @@ public class ClickToLoad : MonoBehaviour, IPointerClickHandler
             // Every image in the main starts transparent and fades in over 0.2 s.
             foreach (var im in ims)
             {
-                Color ccc = im.color;
-                im.color = new Color(ccc.r, ccc.g, ccc.b, 0);
+                Color color = im.color;
+                im.color = new Color(color.r, color.g, color.b, 0);
                 im.DOFade(1, 0.2f).SetEase(Ease.InOutQuart);
             }
 
@@ -125,8 +125,8 @@ public class ClickToLoad : MonoBehaviour, IPointerClickHandler
             // the blurred backdrop fades in.
             if (doScale)
             {
-                GameObject bbb = PanelManager.GetInstance().BackToMain;
-                Vector3 mainPos = bbb.transform.position;
+                GameObject backToMain = PanelManager.GetInstance().BackToMain;
+                Vector3 mainPos = backToMain.transform.position;
 
                 vaguePicture.SetActive(true);
                 Image vague = vaguePicture.GetComponent<Image>();
@@ -135,7 +135,7 @@ public class ClickToLoad : MonoBehaviour, IPointerClickHandler
                     vague.sprite = vagueMain;
                 }
 
-                Image backIm = bbb.GetComponent<Image>();
+                Image backIm = backToMain.GetComponent<Image>();
 
                 vague.DOFade(1, 0.6f);
 
@@ -153,15 +153,15 @@ public class ClickToLoad : MonoBehaviour, IPointerClickHandler
                 }
 
                 m.transform.position = transform.position;
-                bbb.transform.position = transform.position;
+                backToMain.transform.position = transform.position;
 
                 m.transform.DOMove(mainPos, 0.4f);
-                bbb.transform.DOMove(mainPos, 0.4f);
+                backToMain.transform.DOMove(mainPos, 0.4f);
                 // Scale starts at zero in x and y, then grows to 1 over 0.8 s.
                 m.transform.localScale = new Vector3(0, 0, m.transform.position.z);
-                bbb.transform.localScale = new Vector3(0, 0, m.transform.position.z);
+                backToMain.transform.localScale = new Vector3(0, 0, m.transform.position.z);
                 m.transform.DOScale(1, 0.8f);
-                bbb.transform.DOScale(1, 0.8f);
+                backToMain.transform.DOScale(1, 0.8f);
             }
             else
             {

@@ -63,9 +63,9 @@ public class ClickToShowDia2 : MonoBehaviour,IPointerClickHandler  {
 		foreach (string i in dialogueIndexes) {
 			// Key is level number + dialogue index + language tag; a missing key throws from the
 			// dictionary lookup.
-			string j = GameStart.level.ToString () + i + lng;
-			Debug.Log (j);
-			contents.Add(ReadXml.tipsAll [j]);
+			string key = GameStart.level.ToString () + i + lng;
+			Debug.Log (key);
+			contents.Add(ReadXml.tipsAll [key]);
 		}
 	}
 
@@ -82,9 +82,9 @@ public class ClickToShowDia2 : MonoBehaviour,IPointerClickHandler  {
 			// With usingNames set, only a matching in-use tool starts the dialogue and marks it as
 			// shown.
 			if (usingNames.Count > 0) {
-				string name = Tools.GetUsingName ();
+				string usingName = Tools.GetUsingName ();
 				foreach (string i in usingNames) {
-					if (name == i) {
+					if (usingName == i) {
 						Invoke ("StartDialogue", delayTime);
 						if (onlyOnce) {
 							PlayerPrefs.SetInt (this.name, 6);

@@ -65,10 +65,10 @@ public class ClickToShowDialogue : MonoBehaviour, IPointerClickHandler
             // them.
             if (usingNames.Count > 0)
             {
-                string nn = Tools.GetUsingName();
+                string usingName = Tools.GetUsingName();
                 foreach (var item in usingNames)
                 {
-                    if (nn == item)
+                    if (usingName == item)
                     {
                         StartCoroutine(StartDialogue());
                     if (onlyOnce)
@@ -116,9 +116,9 @@ public class ClickToShowDialogue : MonoBehaviour, IPointerClickHandler
         {
             // The key is the level, then the index, then the language suffix; a missing key
             // throws.
-            string sasa = GameStart.level.ToString() + item+ language;
-            Debug.Log(sasa);
-            contents.Add(ReadXml.tipsAll[sasa]);
+            string key = GameStart.level.ToString() + item+ language;
+            Debug.Log(key);
+            contents.Add(ReadXml.tipsAll[key]);
         }
 
         // The object may be deactivated during the delay; in that case no dialogue is opened.

@@ -62,7 +62,7 @@ public class ClickToShowVortex : MonoBehaviour, IPointerClickHandler  {
 		shouldRotate = false;
 	}
 
-	IEnumerator Blurrrrr(){
+	IEnumerator Blur(){
 		UnityStandardAssets.ImageEffects.MotionBlur.instance.enabled = true;
 		while (shouldRotate) {
 			// Blur ramps at 1 per second and is held at 0.6 while spinning.
@@ -83,7 +83,7 @@ public class ClickToShowVortex : MonoBehaviour, IPointerClickHandler  {
 		StartCoroutine (NotRotate());
 		StartCoroutine (RotateAngles ());
 		StartCoroutine (ReturnAngles());
-		StartCoroutine (Blurrrrr ());
+		StartCoroutine (Blur ());
 		mra.enabled = true;
 		SoundsManager.Play_magic ();
 	}

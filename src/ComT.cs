@@ -150,9 +150,9 @@ public class ComT : MonoBehaviour {
 
 
 	public void RotatePanel(GameObject k){
-		Text ttt = k.GetComponent<Text> ();
-		if (ttt != null) {
-			ttt.raycastTarget = false;
+		Text keyText = k.GetComponent<Text> ();
+		if (keyText != null) {
+			keyText.raycastTarget = false;
             int i = Keys.IndexOf(k);
             if (i >= 0)
             {
@@ -168,7 +168,7 @@ public class ComT : MonoBehaviour {
                     // keys2 must line up by index with Keys and keysPanels.
                     ClickToChangeNum2.ChangeText(keys2[i].transform);
                     rotatingTar.position = rawPos;
-                    ttt.raycastTarget = true;
+                    keyText.raycastTarget = true;
                     UpdateNowKey();
                 });
             }

@@ -12,7 +12,7 @@ public class FadeBuyOrder : MonoBehaviour {
 	// Use this for initialization
 	void OnEnable () {
 
-		StartCoroutine (RaycastTarTrue ());
+		StartCoroutine (FadeRepeatedly ());
 
 	}
 	private IEnumerator Fade()
@@ -28,7 +28,7 @@ public class FadeBuyOrder : MonoBehaviour {
 		}
 	}
 
-	IEnumerator RaycastTarTrue()
+	IEnumerator FadeRepeatedly()
 	{
 		while (true) {
 			yield return new WaitForSeconds (1f);

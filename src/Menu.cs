@@ -27,7 +27,7 @@ public class Menu : MonoBehaviour {
         Language.sl = Application.systemLanguage;
     }
 
-    public static void PlayGame(int le)
+    public static void PlayGame(int level)
     {
         // Replace the shared per-second callbacks with no-ops so nothing set earlier keeps running
         // after the scene changes.
@@ -35,7 +35,7 @@ public class Menu : MonoBehaviour {
         EachSecondsDo.DoSeconds75 = () => { };
         SoundsManager.PlaySound_Pick();
         // Static, so the value survives the load and scene 1 can read it.
-        GameStart.level = le;
+        GameStart.level = level;
         SceneManager.LoadScene(1);
     }
     void ShowUnLockText(int level) {

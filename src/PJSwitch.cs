@@ -32,11 +32,11 @@ public class PJSwitch : MonoBehaviour
             instance = this;
             UIDO.pjAddress = pjAddress;
             UIDO.moreGameAddress = moreGameAddress;
-            StartCoroutine(UploadConfig());
+            StartCoroutine(DownloadConfig());
         }
     }
 
-    IEnumerator UploadConfig()
+    IEnumerator DownloadConfig()
     {
         yield return new WaitForEndOfFrame();
         WWW www = new WWW(configAddress + switchID);

@@ -61,17 +61,17 @@ public class PurchaseProcess : MonoBehaviour
         }
     }
 
-    public static void BuyLevels(int l)
+    public static void BuyLevels(int level)
     {
-        if (l == 2)
+        if (level == 2)
         {
             PurchaseManager.instance.controller.InitiatePurchase(Level2ID);
         }
-        else if (l == 3)
+        else if (level == 3)
         {
             PurchaseManager.instance.controller.InitiatePurchase(Level3ID);
         }
-        else if (l == 4)
+        else if (level == 4)
         {
             PurchaseManager.instance.controller.InitiatePurchase(Level4ID);
         }

@@ -120,9 +120,9 @@ public class UIDO : MonoBehaviour
         {
             for (int i = 0; i < go.transform.childCount; i++)
             {
-                Transform transform = go.transform.GetChild(i);
-                transform.localScale = Vector3.zero;
-                transform.DOScale(1, 0.6f).SetEase(Ease.OutBack);
+                Transform child = go.transform.GetChild(i);
+                child.localScale = Vector3.zero;
+                child.DOScale(1, 0.6f).SetEase(Ease.OutBack);
             }
         }
         else
