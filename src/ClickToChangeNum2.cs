@@ -10,7 +10,7 @@ public class ClickToChangeNum2 : MonoBehaviour,IPointerClickHandler {
 
 	public static void AddClickToChangeNum2(GameObject go,ComT parent)
 	{
-		ClickToChangeNum2 ctc2 = go.AddComponent<ClickToChangeNum2>() as ClickToChangeNum2;
+		ClickToChangeNum2 ctc2 = go.AddComponent<ClickToChangeNum2>();
 		ctc2.parent = parent;
 	}
 

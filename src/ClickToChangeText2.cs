@@ -15,7 +15,7 @@ public class ClickToChangeText2 : MonoBehaviour,IPointerClickHandler {
 
 	public static void AddClickToChangeText2(GameObject go,ComT parent,List<string> strs)
 	{
-		ClickToChangeText2 ctc2 = go.AddComponent(typeof(ClickToChangeText2)) as ClickToChangeText2;
+		ClickToChangeText2 ctc2 = go.AddComponent<ClickToChangeText2>();
 
 		ctc2.Sets (parent,strs);
 	}

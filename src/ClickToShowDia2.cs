@@ -63,7 +63,7 @@ public class ClickToShowDia2 : MonoBehaviour,IPointerClickHandler  {
 		foreach (string i in dialogueIndexes) {
 			// Key is level number + dialogue index + language tag; a missing key throws from the
 			// dictionary lookup.
-			string key = GameStart.level.ToString () + i + lng;
+			string key = GameStart.level + i + lng;
 			Debug.Log (key);
 			contents.Add(ReadXml.tipsAll [key]);
 		}

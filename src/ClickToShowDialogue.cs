@@ -116,7 +116,7 @@ public class ClickToShowDialogue : MonoBehaviour, IPointerClickHandler
         {
             // The key is the level, then the index, then the language suffix; a missing key
             // throws.
-            string key = GameStart.level.ToString() + item+ language;
+            string key = GameStart.level + item+ language;
             Debug.Log(key);
             contents.Add(ReadXml.tipsAll[key]);
         }

@@ -50,13 +50,6 @@ public class ColorKeyDoor : MonoBehaviour
             return;
         }
 
-        string s = string.Empty;
-
-        for (int i = 0; i < correctOrder.Length; i++)
-        {
-            s = s + gos[i].GetComponent<ClickToChangeColor>().x + " : " + correctOrder[i] + "|";
-        }
-
         SoundsManager.PlaySound_Key();
 
         // Only the first correctOrder.Length pieces are compared, so gos must have at least that

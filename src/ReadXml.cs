@@ -43,9 +43,8 @@ public class ReadXml : MonoBehaviour
 
         if (nodelist != null)
         {
-            foreach (var data in nodelist)
+            foreach (XmlNode node in nodelist)
             {
-                XmlNode node = (XmlNode)data;
                 if (node.ChildNodes.Count < 4) continue;
 
                 var info = new TipsInfo(node.ChildNodes[1].InnerText, node.ChildNodes[2].InnerText, node.ChildNodes[0].InnerText);

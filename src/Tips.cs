@@ -264,8 +264,7 @@ public class Tips : MonoBehaviour
         
         if (shop == null)
         {
-            GameObject tmp = PanelManager.GetInstance().Load(string.Empty, "TipsShop", PanelManager.GetInstance().shopRoot);
-            shop = tmp.transform;
+            shop = PanelManager.GetInstance().Load(string.Empty, "TipsShop", PanelManager.GetInstance().shopRoot).transform;
 
             //----------文字
             Text buy = shop.Find("Panel/Image_zuo/FreeTipsBtn/FreeTipsT").GetComponent<Text>();

@@ -40,7 +40,7 @@ public class TipsInfo
     {
         get
         {
-            return gameID.ToString() + page.ToString() + language;
+            return gameID + page + language;
         }
     }
 }
